@@ -1,0 +1,409 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Text;
+using System.Windows.Forms;
+using System.ServiceModel;
+using Janus.Windows.EditControls;
+
+using MinoTia.DllConfig;
+using MinoTia.EIS.FaultContracts;
+using MinoTia.HL7.ITS;
+using MinoTia.HL7.ITS.Extension.EIS;
+using MinoTia.MMC.Common.ToolsManager;
+
+namespace DALTELIX.SMM.ServiceMetadataManagement
+{
+    /// <summary>
+    /// Edits one entity type classifier and lists the supported ones, sending creates and updates
+    /// to the service.
+    /// </summary>
+    public class EntityTypeClassifierManagementControl : UserControlBase
+    {
+        #region Private controls
+        private System.ComponentModel.IContainer components = null;
+        private UIComboBox cmbStatus;
+        private Label label4;
+        private Janus.Windows.GridEX.EditControls.EditBox txtBoxName;
+        private Label label3;
+        private Janus.Windows.GridEX.EditControls.EditBox txtBoxDescription;
+        private Label label2;
+        private Janus.Windows.GridEX.EditControls.EditBox txtBoxIdentifier;
+        private Label label1;
+        #endregion
+
+        public EntityTypeClassifierManagementControl()
+        {
+            InitializeComponent();
+        }
+
+        #region Dispose
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        #endregion
+
+        private void InitializeComponent()
+        {
+            Janus.Windows.GridEX.GridEXLayout gridEXLayout1 = new Janus.Windows.GridEX.GridEXLayout();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EntityTypeClassifierManagementControl));
+            Janus.Windows.EditControls.UIComboBoxItem uiComboBoxItem1 = new Janus.Windows.EditControls.UIComboBoxItem();
+            Janus.Windows.EditControls.UIComboBoxItem uiComboBoxItem2 = new Janus.Windows.EditControls.UIComboBoxItem();
+            this.cmbStatus = new Janus.Windows.EditControls.UIComboBox();
+            this.label4 = new System.Windows.Forms.Label();
+            this.txtBoxName = new Janus.Windows.GridEX.EditControls.EditBox();
+            this.label3 = new System.Windows.Forms.Label();
+            this.txtBoxDescription = new Janus.Windows.GridEX.EditControls.EditBox();
+            this.label2 = new System.Windows.Forms.Label();
+            this.txtBoxIdentifier = new Janus.Windows.GridEX.EditControls.EditBox();
+            this.label1 = new System.Windows.Forms.Label();
+            ((System.ComponentModel.ISupportInitialize)(this.uiGroupBoxManagement)).BeginInit();
+            this.uiGroupBoxManagement.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.uiGroupBoxList)).BeginInit();
+            this.uiGroupBoxList.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.gridList)).BeginInit();
+            this.splitContainer1.Panel1.SuspendLayout();
+            this.splitContainer1.Panel2.SuspendLayout();
+            this.splitContainer1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.sourceTable)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // uiGroupBoxManagement
+            // 
+            this.uiGroupBoxManagement.Controls.Add(this.cmbStatus);
+            this.uiGroupBoxManagement.Controls.Add(this.label4);
+            this.uiGroupBoxManagement.Controls.Add(this.txtBoxName);
+            this.uiGroupBoxManagement.Controls.Add(this.label3);
+            this.uiGroupBoxManagement.Controls.Add(this.txtBoxDescription);
+            this.uiGroupBoxManagement.Controls.Add(this.label2);
+            this.uiGroupBoxManagement.Controls.Add(this.txtBoxIdentifier);
+            this.uiGroupBoxManagement.Controls.Add(this.label1);
+            this.uiGroupBoxManagement.Size = new System.Drawing.Size(339, 226);
+            this.uiGroupBoxManagement.Text = "Entity type classifier management";
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.updateButton, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.saveNewButton, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.label1, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.txtBoxIdentifier, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.label2, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.txtBoxDescription, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.label3, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.txtBoxName, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.label4, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.cmbStatus, 0);
+            // 
+            // saveNewButton
+            // 
+            this.saveNewButton.Location = new System.Drawing.Point(175, 182);
+            this.saveNewButton.TabIndex = 8;
+            // 
+            // updateButton
+            // 
+            this.updateButton.Location = new System.Drawing.Point(256, 182);
+            this.updateButton.TabIndex = 9;
+            // 
+            // uiGroupBoxList
+            // 
+            this.uiGroupBoxList.Size = new System.Drawing.Size(218, 226);
+            this.uiGroupBoxList.Text = "Supported entity type classifiers";
+            // 
+            // gridList
+            // 
+            this.gridList.DataSource = this.sourceTable;
+            gridEXLayout1.LayoutString = resources.GetString("gridEXLayout1.LayoutString");
+            this.gridList.DesignTimeLayout = gridEXLayout1;
+            this.gridList.Size = new System.Drawing.Size(212, 185);
+            // 
+            // loadButton
+            // 
+            this.loadButton.Location = new System.Drawing.Point(3, 201);
+            this.loadButton.Size = new System.Drawing.Size(212, 22);
+            // 
+            // splitContainer1
+            // 
+            this.splitContainer1.Size = new System.Drawing.Size(561, 226);
+            this.splitContainer1.SplitterDistance = 339;
+            // 
+            // cmbStatus
+            // 
+            this.cmbStatus.ComboStyle = Janus.Windows.EditControls.ComboStyle.DropDownList;
+            uiComboBoxItem1.FormatStyle.Alpha = 0;
+            uiComboBoxItem1.Text = "Active";
+            uiComboBoxItem1.Value = "Active";
+            uiComboBoxItem2.FormatStyle.Alpha = 0;
+            uiComboBoxItem2.Text = "Inactive";
+            uiComboBoxItem2.Value = "Inactive";
+            this.cmbStatus.Items.AddRange(new Janus.Windows.EditControls.UIComboBoxItem[] {
+            uiComboBoxItem1,
+            uiComboBoxItem2});
+            this.cmbStatus.Location = new System.Drawing.Point(75, 78);
+            this.cmbStatus.Name = "cmbStatus";
+            this.cmbStatus.Size = new System.Drawing.Size(255, 20);
+            this.cmbStatus.TabIndex = 5;
+            this.cmbStatus.Tag = "";
+            this.cmbStatus.VisualStyle = Janus.Windows.UI.VisualStyle.Office2007;
+            // 
+            // label4
+            // 
+            this.label4.Location = new System.Drawing.Point(12, 77);
+            this.label4.Name = "label4";
+            this.label4.Size = new System.Drawing.Size(63, 19);
+            this.label4.TabIndex = 4;
+            this.label4.Text = "Status";
+            this.label4.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // txtBoxName
+            // 
+            this.txtBoxName.AutoScrollMargin = new System.Drawing.Size(0, 0);
+            this.txtBoxName.AutoScrollMinSize = new System.Drawing.Size(0, 0);
+            this.txtBoxName.Location = new System.Drawing.Point(75, 50);
+            this.txtBoxName.Name = "txtBoxName";
+            this.txtBoxName.Size = new System.Drawing.Size(255, 20);
+            this.txtBoxName.TabIndex = 3;
+            this.txtBoxName.Tag = "Name";
+            this.txtBoxName.TextAlignment = Janus.Windows.GridEX.TextAlignment.Near;
+            this.txtBoxName.VisualStyle = Janus.Windows.GridEX.VisualStyle.VS2005;
+            // 
+            // label3
+            // 
+            this.label3.Location = new System.Drawing.Point(12, 49);
+            this.label3.Name = "label3";
+            this.label3.Size = new System.Drawing.Size(63, 19);
+            this.label3.TabIndex = 2;
+            this.label3.Text = "Name";
+            this.label3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // txtBoxDescription
+            // 
+            this.txtBoxDescription.AutoScrollMargin = new System.Drawing.Size(0, 0);
+            this.txtBoxDescription.AutoScrollMinSize = new System.Drawing.Size(0, 0);
+            this.txtBoxDescription.Location = new System.Drawing.Point(75, 106);
+            this.txtBoxDescription.Multiline = true;
+            this.txtBoxDescription.Name = "txtBoxDescription";
+            this.txtBoxDescription.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+            this.txtBoxDescription.Size = new System.Drawing.Size(255, 54);
+            this.txtBoxDescription.TabIndex = 7;
+            this.txtBoxDescription.Tag = "Description";
+            this.txtBoxDescription.TextAlignment = Janus.Windows.GridEX.TextAlignment.Near;
+            this.txtBoxDescription.VisualStyle = Janus.Windows.GridEX.VisualStyle.VS2005;
+            // 
+            // label2
+            // 
+            this.label2.Location = new System.Drawing.Point(12, 106);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(63, 19);
+            this.label2.TabIndex = 6;
+            this.label2.Text = "Description";
+            this.label2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // txtBoxIdentifier
+            // 
+            this.txtBoxIdentifier.AutoScrollMargin = new System.Drawing.Size(0, 0);
+            this.txtBoxIdentifier.AutoScrollMinSize = new System.Drawing.Size(0, 0);
+            this.txtBoxIdentifier.Location = new System.Drawing.Point(75, 22);
+            this.txtBoxIdentifier.Name = "txtBoxIdentifier";
+            this.txtBoxIdentifier.Size = new System.Drawing.Size(255, 20);
+            this.txtBoxIdentifier.TabIndex = 1;
+            this.txtBoxIdentifier.Tag = "Identifier";
+            this.txtBoxIdentifier.TextAlignment = Janus.Windows.GridEX.TextAlignment.Near;
+            this.txtBoxIdentifier.VisualStyle = Janus.Windows.GridEX.VisualStyle.VS2005;
+            // 
+            // label1
+            // 
+            this.label1.Location = new System.Drawing.Point(13, 23);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(63, 19);
+            this.label1.TabIndex = 0;
+            this.label1.Text = "Identifier";
+            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // EntityTypeClassifierManagementControl
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.MaximumSize = new System.Drawing.Size(569, 230);
+            this.MinimumSize = new System.Drawing.Size(569, 230);
+            this.Name = "EntityTypeClassifierManagementControl";
+            this.Size = new System.Drawing.Size(565, 226);
+            ((System.ComponentModel.ISupportInitialize)(this.uiGroupBoxManagement)).EndInit();
+            this.uiGroupBoxManagement.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.uiGroupBoxList)).EndInit();
+            this.uiGroupBoxList.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.gridList)).EndInit();
+            this.splitContainer1.Panel1.ResumeLayout(false);
+            this.splitContainer1.Panel2.ResumeLayout(false);
+            this.splitContainer1.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.sourceTable)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        protected override void UserControlBase_Load(object sender, EventArgs e)
+        {
+            txtBoxIdentifier.Focus();
+            LoadStatusCombo(cmbStatus);
+            // The default object is set before the base load runs, so the form starts as a new
+            // active classifier.
+            CreateCurrentObject();
+            base.UserControlBase_Load(sender, e);
+        }
+
+        protected override void BindSimpleControls()
+        {
+            // Without a current object there is nothing to bind.
+            if (currentObject == null)
+                return;
+            // Clearing first is required because adding a second binding for SelectedValue throws
+            // ArgumentException.
+            cmbStatus.DataBindings.Clear();
+            // The combo's SelectedValue writes straight into Status.code of the current object.
+            cmbStatus.DataBindings.Add("SelectedValue", ((EntityTypeClassifier)currentObject).Status, "code");
+            base.BindSimpleControls();
+        }
+
+        protected override void FillGrid()
+        {
+            // With no list loaded, the grid keeps whatever rows it already has.
+            if (UtilSMM.SupportedEntityClassifiers == null)
+                return;
+
+            // Rows are cleared so repeated fills replace the grid contents instead of appending to
+            // them.
+            sourceTable.Rows.Clear();
+            for (int i = 0; i < UtilSMM.SupportedEntityClassifiers.Count; i++)
+            {
+                DataRow dataRow = sourceTable.NewRow();
+                dataRow["Index"] = i.ToString();
+                dataRow["Identifier"] = UtilSMM.SupportedEntityClassifiers[i].Identifier;
+                dataRow["Name"] = UtilSMM.SupportedEntityClassifiers[i].Name;
+                sourceTable.Rows.Add(dataRow);
+            }
+
+            base.FillGrid();
+        }
+
+        protected override void LoadData(DataRowView dataRowView)
+        {
+            // Index holds the row's position in UtilSMM.SupportedEntityClassifiers as text, so it
+            // is only valid while that list is unchanged since the last FillGrid.
+            int index = Int32.Parse((string)dataRowView.Row["Index"]);
+            SupportedEntityClassifier supportedEntityClassifier = UtilSMM.SupportedEntityClassifiers[index];
+
+            EntityTypeClassifier entityTypeClassifier = new EntityTypeClassifier(supportedEntityClassifier.Identifier, supportedEntityClassifier.Name, supportedEntityClassifier.Name);
+
+            // Status is copied field by field into a new CE, so bound edits change this copy and
+            // not the cached classifier in the list.
+            entityTypeClassifier.Status = new CE();
+            entityTypeClassifier.Status.code = supportedEntityClassifier.Status.code;
+            entityTypeClassifier.Status.codeSystem = supportedEntityClassifier.Status.codeSystem;
+            entityTypeClassifier.Status.codeSystemName = supportedEntityClassifier.Status.codeSystemName;
+            entityTypeClassifier.Status.displayName = supportedEntityClassifier.Status.displayName;
+
+            currentObject = entityTypeClassifier;
+            
+            BindSimpleControls();
+        }
+
+        protected override void saveNewButton_Click(object sender, EventArgs e)
+        {
+            if (currentObject != null)
+            {
+                EntityTypeClassifier entityTypeClassifier = (EntityTypeClassifier)currentObject;
+                // displayName is set to mirror code before sending, whatever the binding left in
+                // it.
+                entityTypeClassifier.Status.displayName = entityTypeClassifier.Status.code;
+
+                // The service call and the refresh run inside this DllConfig scope, which is
+                // disposed once they finish or a fault has been shown.
+                using (DllConfig dllConfig = new DllConfig(UtilSMM.DllPath, UtilSMM.ConfigFile))
+                {
+                    try
+                    {
+                        UtilSMM.smmProxy.CreateEntityTypeClassifier(entityTypeClassifier);
+                        // The list is reloaded before the grid is refilled so the Index values
+                        // match the new order. If the call faults, neither step runs and the
+                        // edited object stays as it is.
+                        UtilSMM.LoadSupportedEntityClassifiers();
+                        FillGrid();
+                    }
+                    catch (FaultException<UnexpectedError> ex)
+                    {
+                        MessageBox.Show(ex.Detail.Possible_cause, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    catch (FaultException<NullMethodeParameterOrNoValueStored> ex)
+                    {
+                        MessageBox.Show(ex.Detail.Message + "\n" + ex.Detail.ParameterName, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    catch (FaultException<IdentifierMustBeUnique> ex)
+                    {
+                        MessageBox.Show(ex.Detail.Message + "\n" + ex.Detail.Identifier, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                }
+            }
+        }
+
+        protected override void updateButton_Click(object sender, EventArgs e)
+        {
+            if (currentObject != null)
+            {
+                EntityTypeClassifier entityTypeClassifier = (EntityTypeClassifier)currentObject;
+                entityTypeClassifier.Status.displayName = entityTypeClassifier.Status.code;
+
+                using (DllConfig dllConfig = new DllConfig(UtilSMM.DllPath, UtilSMM.ConfigFile))
+                {
+                    try
+                    {
+                        UtilSMM.smmProxy.UpdateEntityTypeClassifierDefinition(entityTypeClassifier);
+                        UtilSMM.LoadSupportedEntityClassifiers();
+                        FillGrid();
+                    }
+                    catch (FaultException<UnexpectedError> ex)
+                    {
+                        MessageBox.Show(ex.Detail.Possible_cause, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    catch (FaultException<NullMethodeParameterOrNoValueStored> ex)
+                    {
+                        MessageBox.Show(ex.Detail.Message + "\n" + ex.Detail.ParameterName, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    catch (FaultException<EntityTypeClassifierIdentifierDoesNotExist> ex)
+                    {
+                        MessageBox.Show(ex.Detail.Message + "\n" + ex.Detail.EntityTypeClassifierIdentifier, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Builds a blank classifier whose status defaults to active.
+        /// </summary>
+        private void CreateCurrentObject()
+        {
+            EntityTypeClassifier entityTypeClassifier = new EntityTypeClassifier();
+
+            entityTypeClassifier.Status = new CE();
+            entityTypeClassifier.Status.code = "active";
+            entityTypeClassifier.Status.codeSystem = "EntityTypeClassifierStatus";
+            entityTypeClassifier.Status.codeSystemName = "EntityTypeClassifierStatus";
+            entityTypeClassifier.Status.displayName = "active";
+
+            currentObject = entityTypeClassifier;
+        }
+    }
+}
