@@ -1,5 +1,7 @@
 using System;
 using Ironring.Management.MMC;
+using MenuItem = Ironring.Management.MMC.MenuItem;
+using ImageList = Ironring.Management.MMC.ImageList;
 using System.Windows.Forms;
 using System.Diagnostics;
 using DALTELIX.SMM.ServiceMetadataManagement;

@@ -12,7 +12,6 @@ using MinoTia.DllConfig;
 using MinoTia.EIS.FaultContracts;
 using MinoTia.HL7.ITS;
 using MinoTia.HL7.ITS.Extension.EIS;
-using MinoTia.MMC.Common.ToolsManager;
 
 namespace DALTELIX.SMM.ServiceMetadataManagement
 {

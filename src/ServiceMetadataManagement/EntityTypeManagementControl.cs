@@ -10,10 +10,8 @@ using System.ServiceModel;
 using Janus.Windows.GridEX;
 
 using HL7Types = MinoTia.HL7.ITS;
-using EIContracts = MinoTia.EIS.Contracts;
 using EIS_Extension = MinoTia.HL7.ITS.Extension.EIS;
 using EIS_Faults = MinoTia.EIS.FaultContracts;
-using EIS_Certificate = MinoTia.EIS.Certificate;
 
 using MinoTia.DllConfig;
 
