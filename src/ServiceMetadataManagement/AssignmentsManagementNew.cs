@@ -93,6 +93,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
         private void FillGrid(string entityTypeIdentifier)
         {
             this.assignmentDS.TRAIT.Rows.Clear();
+            this.assignmentDS.ENTITY_TYPE.Rows.Clear();
             if (UtilSMM.SupportedEntityClassifiers.Count > 0)
             {
                 foreach (SupportedEntityClassifier sec in UtilSMM.SupportedEntityClassifiers)
