@@ -26,6 +26,55 @@ namespace MMC.SMM.Tests
             return form;
         }
 
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>
+        /// Types text into a box and leaves it, so its data bindings take the value.
+        /// </summary>
+        public static void Type(Control box, string text)
+        {
+            box.Text = text;
+            foreach (Binding binding in box.DataBindings)
+                binding.WriteValue();
+        }
+
+        /// <summary>
+        /// Picks value in a bound combo box and leaves it.
+        /// </summary>
+        public static void Choose(ComboBox combo, object value)
+        {
+            combo.SelectedValue = value;
+            foreach (Binding binding in combo.DataBindings)
+                binding.WriteValue();
+        }
+
+        /// <summary>
+        /// The index of the grid row whose column holds value, or -1.
+        /// </summary>
+        public static int RowOf(DataGridView grid, string column, object value)
+        {
+            for (int i = 0; i < grid.Rows.Count; i++)
+                if (value.Equals(grid.Rows[i].Cells[column].Value))
+                    return i;
+            return -1;
+        }
+
+        public static void DoubleClick(DataGridView grid, int row)
+        {
+            int column = grid.Columns["Identifier"].Index;
+            typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(column, row) });
+        }
+
+        public static void Click(Control parent, string button)
+        {
+            Find<Button>(parent, button).PerformClick();
+            Pump();
+        }
+
         public static void Pump()
         {
             for (int i = 0; i < 5; i++)
@@ -64,6 +113,7 @@ namespace MMC.SMM.Tests
             {
                 foreach (Form open in Application.OpenForms)
                 {
+        
                     if (before.Contains(open) || !open.Visible || !open.Modal)
                         continue;
                     before.Add(open);

@@ -20,6 +20,9 @@ namespace MMCConsole
         static int Main(string[] args)
         {
             if (args.Length != 1) { Console.Error.WriteLine("usage: MMCConsole <snap-in assembly>"); return 1; }
+            // Under Mono a snap-in's synchronous WCF call on this thread can wait for a continuation
+            // posted back to it through the Windows Forms synchronization context: leave it off.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.Run(new ConsoleForm(args[0]));
             return 0;
         }
