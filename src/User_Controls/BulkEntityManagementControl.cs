@@ -47,6 +47,8 @@ namespace DALTELIX.SMM.User_Controls
 
         private void InitializeComponent()
         {
+            Janus.Windows.GridEX.GridEXLayout gridMessages_DesignTimeLayout = new Janus.Windows.GridEX.GridEXLayout();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BulkEntityManagementControl));
             Janus.Windows.EditControls.UIComboBoxItem uiComboBoxItem1 = new Janus.Windows.EditControls.UIComboBoxItem();
             Janus.Windows.EditControls.UIComboBoxItem uiComboBoxItem2 = new Janus.Windows.EditControls.UIComboBoxItem();
             Janus.Windows.EditControls.UIComboBoxItem uiComboBoxItem3 = new Janus.Windows.EditControls.UIComboBoxItem();
@@ -184,6 +186,8 @@ namespace DALTELIX.SMM.User_Controls
             // gridMessages
             // 
             this.gridMessages.ColumnAutoResize = true;
+            gridMessages_DesignTimeLayout.LayoutString = resources.GetString("gridEXLayout1.LayoutString");
+            this.gridMessages.DesignTimeLayout = gridMessages_DesignTimeLayout;
             this.gridMessages.Dock = System.Windows.Forms.DockStyle.Fill;
             this.gridMessages.GroupByBoxVisible = false;
             this.gridMessages.Name = "gridMessages";
