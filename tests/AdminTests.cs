@@ -163,5 +163,33 @@ namespace MMC.SMM.Tests
             Assert.That(UtilSMM.smmProxy.RetrieveEntityTypeClassifierDefinition(id).Name, Is.EqualTo("First"));
             Assert.That(UtilSMM.smmProxy.RetrieveTraitDefinition(id).Name, Is.EqualTo("First"));
         }
+
+        /// <summary>
+        /// Update of an identifier the server does not know shows the server's *DoesNotExist
+        /// message on each screen, and the form keeps the edits; Save New without an identifier
+        /// shows the missing parameter.
+        /// </summary>
+        [Test]
+        public void RefusedSavesShowTheServersMessageAndKeepTheEdits()
+        {
+            foreach (Control screen in new Control[] { new DomainManagementControl(), new EntityTypeClassifierManagementControl(), new EntityTypeManagementControl(), new TraitManagementControl() })
+            {
+                Open(screen);
+                string id = Setup.NewId("U");
+                Fill(screen, id, "Unknown", "Never saved");
+                List<string> messages = Ui.Answering(() => Ui.Click(screen, "updateButton"));
+                Assert.That(messages, Has.Count.EqualTo(1), screen.GetType().Name);
+                StringAssert.Contains("does not exist", messages[0]);
+                StringAssert.EndsWith(id, messages[0]);
+                Assert.That(Ui.Find<Control>(screen, "txtBoxName").Text, Is.EqualTo("Unknown"));
+                Assert.That(Ui.RowOf(Grid(screen), "Identifier", id), Is.EqualTo(-1));
+
+                Fill(screen, "", "Unknown", "");
+                messages = Ui.Answering(() => Ui.Click(screen, "saveNewButton"));
+                Assert.That(messages, Has.Count.EqualTo(1), screen.GetType().Name);
+                StringAssert.EndsWith("Identifier", messages[0]);
+                Close();
+            }
+        }
     }
 }
