@@ -1,0 +1,288 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DALTELIX.SMM;
+using DALTELIX.SMM.ServiceMetadataManagement;
+using Janus.Windows.GridEX;
+using Janus.Windows.GridEX.EditControls;
+using MinoTia.HL7.ITS;
+using MinoTia.HL7.ITS.Extension.EIS;
+using NUnit.Framework;
+
+namespace MMC.SMM.Tests
+{
+    /// <summary>
+    /// Entity Type Assignments and Trait Assignments: rows added and removed in the grid and
+    /// saved to the server, refused rows, and the prompts about unsaved rows.
+    /// </summary>
+    [TestFixture]
+    public class AssignmentTests
+    {
+        private const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
+        private Form form;
+        private string domain, otherDomain, entityType, otherType, trait;
+
+        /// <summary>
+        /// Two domains, two entity types and a trait made on the server by another administrator,
+        /// then loaded into the cache the screens read.
+        /// </summary>
+        [SetUp]
+        public void CreateData()
+        {
+            string classifier = Setup.NewId("C");
+            domain = Setup.NewId("D");
+            otherDomain = Setup.NewId("D");
+            entityType = Setup.NewId("E");
+            otherType = Setup.NewId("E");
+            trait = Setup.NewId("T");
+            CE active = new CE { code = "active" };
+            Setup.AsOtherAdministrator(a =>
+            {
+                a.CreateDomain(new Domain { Identifier = domain, Name = "Ward", Status = active });
+                a.CreateDomain(new Domain { Identifier = otherDomain, Name = "Clinic", Status = active });
+                a.CreateEntityTypeClassifier(new EntityTypeClassifier(classifier, "Persons", "") { Status = active });
+                a.CreateEntityType(new EntityType(entityType, "Physician", "", active) { EntityTypeClassifierIdentifier = classifier });
+                a.CreateEntityType(new EntityType(otherType, "Nurse", "", active) { EntityTypeClassifierIdentifier = classifier });
+                a.CreateTrait(new Trait(trait, "Birth date", "", active, new CE { code = "TS" }));
+            });
+            UtilSMM.LoadCache();
+        }
+
+        [TearDown]
+        public void Close()
+        {
+            if (form != null)
+                form.Dispose();
+            form = null;
+        }
+
+        private T Open<T>(T screen, string combo, string value) where T : Control
+        {
+            form = Ui.Show(screen);
+            Assert.That(Pick(screen, combo, value), Is.Empty);
+            return screen;
+        }
+
+        /// <summary>
+        /// Picks value in the screen's MultiColumnCombo as the user does; returns the messages.
+        /// </summary>
+        private static List<string> Pick(Control screen, string combo, string value, params DialogResult[] answers)
+        {
+            ComboBox cmb = Ui.Find<MultiColumnCombo>(screen, combo);
+            return Ui.Answering(() => cmb.SelectedIndex = cmb.Items.IndexOf(value), answers);
+        }
+
+        private static GridEX Grid(Control screen)
+        {
+            return Ui.Find<GridEX>(screen, screen is AssignmentsManagement ? "gridEX1" : "gridEX2");
+        }
+
+        /// <summary>
+        /// Picks value in the drop-down of the grid's new-record line and presses Enter.
+        /// </summary>
+        private static List<string> AddRow(GridEX grid, string value)
+        {
+            return Ui.Answering(() =>
+            {
+                grid.Focus();
+                grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["IDENTIFIER"];
+                grid.BeginEdit(true);
+                ((ComboBox)grid.EditingControl).SelectedValue = value;
+                typeof(Control).GetMethod("ProcessDialogKey", NP).Invoke(grid, new object[] { Keys.Enter });
+            });
+        }
+
+        private static void DeleteRow(GridEX grid, string value)
+        {
+            grid.CurrentCell = grid.Rows[Ui.RowOf(grid, "IDENTIFIER", value)].Cells["IDENTIFIER"];
+            typeof(Control).GetMethod("OnKeyDown", NP).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+            Ui.Pump();
+        }
+
+        private static void SetMandatory(GridEX grid, int row, bool value)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells["IS_MANDATORY"];
+            grid.CurrentCell.Value = value;
+            Ui.Pump();
+        }
+
+        private static Color Colour(GridEX grid, string value)
+        {
+            grid.Refresh();
+            Ui.Pump();
+            return grid.Rows[Ui.RowOf(grid, "IDENTIFIER", value)].DefaultCellStyle.BackColor;
+        }
+
+        private static List<string> Save(Control screen)
+        {
+            return Ui.Answering(() => Ui.Click(screen, "uiButton1"));
+        }
+
+        private static bool Assigned(string domain, string entityType)
+        {
+            List<AssociatedEntityType> types = UtilSMM.queryProxy.ListSupportedDomains().Find(d => d.domain.Identifier == domain).EntityTypeList;
+            return types != null && types.Exists(e => e.EntityTypeIdentifier == entityType);
+        }
+
+        private static bool TraitAssigned(string trait, string entityType)
+        {
+            return UtilSMM.queryProxy.ListTraitDefinitions(trait)[0].AssignedEntityTypes.Exists(a => a.EntityTypeIdentifier == entityType);
+        }
+
+        [Test]
+        public void EntityTypeAssignmentsAreSavedAndRemoved()
+        {
+            AssignmentsManagement screen = Open(new AssignmentsManagement(), "cmbDomain", domain);
+            GridEX grid = Grid(screen);
+            Assert.That(AddRow(grid, entityType), Is.Empty);
+            Assert.That(grid.Rows[Ui.RowOf(grid, "IDENTIFIER", entityType)].Cells["NAME"].Value, Is.EqualTo("Physician"));
+            Assert.That(Colour(grid, entityType), Is.EqualTo(Color.Pink));
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(Assigned(domain, entityType), Is.True);
+            Assert.That(screen.HasChanges, Is.False);
+            Assert.That(Colour(grid, entityType), Is.EqualTo(Color.Empty));
+
+            DeleteRow(grid, entityType);
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(Assigned(domain, entityType), Is.False);
+            Assert.That(Ui.RowOf(grid, "IDENTIFIER", entityType), Is.EqualTo(-1));
+        }
+
+        [Test]
+        public void EntityTypeAlreadyAssignedIsRefused()
+        {
+            Setup.AsOtherAdministrator(a => a.AssignEntityTypeToDomain(entityType, domain));
+            UtilSMM.LoadCache();
+            AssignmentsManagement screen = Open(new AssignmentsManagement(), "cmbDomain", domain);
+            GridEX grid = Grid(screen);
+            int rows = grid.Rows.Count;
+            Assert.That(AddRow(grid, entityType), Is.EqualTo(new[] { "This entity type is already assigned to current domain." }));
+            Assert.That(grid.Rows.Count, Is.EqualTo(rows));
+            Assert.That(screen.HasChanges, Is.False);
+        }
+
+        /// <summary>
+        /// Mandatory set on a new row, then changed on the saved one (Modified: an update), then
+        /// the row deleted; new rows show pink, modified ones PeachPuff.
+        /// </summary>
+        [Test]
+        public void TraitAssignmentsAreSavedChangedAndRemoved()
+        {
+            AssignmentsManagementNew screen = Open(new AssignmentsManagementNew(), "cmbEntityType", entityType);
+            GridEX grid = Grid(screen);
+            Assert.That(AddRow(grid, trait), Is.Empty);
+            int row = Ui.RowOf(grid, "IDENTIFIER", trait);
+            Assert.That(grid.Rows[row].Cells["DATA_TYPE"].Value, Is.EqualTo("TS"));
+            SetMandatory(grid, row, true);
+            Assert.That(Colour(grid, trait), Is.EqualTo(Color.Pink));
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(TraitAssigned(trait, entityType), Is.True);
+
+            SetMandatory(grid, Ui.RowOf(grid, "IDENTIFIER", trait), false);
+            Assert.That(screen.HasChanges, Is.True);
+            Assert.That(Colour(grid, trait), Is.EqualTo(Color.PeachPuff));
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(screen.HasChanges, Is.False);
+            Assert.That(TraitAssigned(trait, entityType), Is.True);
+
+            DeleteRow(grid, trait);
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(TraitAssigned(trait, entityType), Is.False);
+        }
+
+        /// <summary>
+        /// A trait already assigned is refused with a message; a new-record line with only the
+        /// mandatory box ticked (no trait picked) is dropped without one.
+        /// </summary>
+        [Test]
+        public void TraitAlreadyAssignedOrNotPickedIsRefused()
+        {
+            Setup.AsOtherAdministrator(a => a.CreateTraitAssignment(trait, entityType, false));
+            UtilSMM.LoadCache();
+            AssignmentsManagementNew screen = Open(new AssignmentsManagementNew(), "cmbEntityType", entityType);
+            GridEX grid = Grid(screen);
+            int rows = grid.Rows.Count;
+            Assert.That(AddRow(grid, trait), Is.EqualTo(new[] { "This trait is already assigned to current entity type." }));
+
+            SetMandatory(grid, rows - 1, true);
+            Assert.That(Ui.Answering(() => typeof(Control).GetMethod("ProcessDialogKey", NP).Invoke(grid, new object[] { Keys.Enter })), Is.Empty);
+            Assert.That(grid.Rows.Count, Is.EqualTo(rows));
+            Assert.That(screen.HasChanges, Is.False);
+        }
+
+        /// <summary>
+        /// Switching with an unsaved row: Cancel keeps the row and the old selection, Yes saves
+        /// the row for the old selection and switches.
+        /// </summary>
+        private void SwitchAsks(Control screen, string combo, string from, string to, string added, string what, Func<bool> saved)
+        {
+            MultiColumnCombo cmb = Ui.Find<MultiColumnCombo>(Open(screen, combo, from), combo);
+            GridEX grid = Grid(screen);
+            Assert.That(AddRow(grid, added), Is.Empty);
+            string[] prompt = { "There are changes in " + from + " " + what + "!\nSave changes/Discard changes/Cancel" };
+            Assert.That(Pick(screen, combo, to, DialogResult.Cancel), Is.EqualTo(prompt));
+            Assert.That(new[] { cmb.Value, cmb.Text }, Is.EqualTo(new[] { from, from }));
+            Assert.That(Ui.RowOf(grid, "IDENTIFIER", added), Is.GreaterThanOrEqualTo(0));
+            Assert.That(saved(), Is.False);
+
+            Assert.That(Pick(screen, combo, to, DialogResult.Yes), Is.EqualTo(prompt));
+            Assert.That(saved(), Is.True);
+            Assert.That(cmb.Value, Is.EqualTo(to));
+            Assert.That(Ui.RowOf(grid, "IDENTIFIER", added), Is.EqualTo(-1));
+            Assert.That(Pick(screen, combo, from), Is.Empty);
+            Assert.That(Ui.RowOf(grid, "IDENTIFIER", added), Is.GreaterThanOrEqualTo(0));
+        }
+
+        [Test]
+        public void SwitchingDomainWithUnsavedRowsAsks()
+        {
+            SwitchAsks(new AssignmentsManagement(), "cmbDomain", domain, otherDomain, entityType, "domain", () => Assigned(domain, entityType));
+        }
+
+        [Test]
+        public void SwitchingEntityTypeWithUnsavedRowsAsks()
+        {
+            SwitchAsks(new AssignmentsManagementNew(), "cmbEntityType", entityType, otherType, trait, "entity type", () => TraitAssigned(trait, entityType));
+        }
+
+        private static TreeNode Node(TreeNodeCollection nodes, string text)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                TreeNode found = node.Text == text ? node : Node(node.Nodes, text);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// In the console, leaving an assignments node warns when it has unsaved rows, and only
+        /// then.
+        /// </summary>
+        [Test]
+        public void LeavingTheNodeWithUnsavedRowsWarns()
+        {
+            MMCConsole.ConsoleForm console = new MMCConsole.ConsoleForm(typeof(TestSnapin).Assembly.Location);
+            form = console;
+            console.Show();
+            Ui.Pump();
+            TreeView tree = console.Controls.OfType<TreeView>().First();
+            Func<string, List<string>> select = name => Ui.Answering(() => tree.SelectedNode = Node(tree.Nodes, name));
+            Func<Control> screen = () => ((Ironring.Management.MMC.FormNode)tree.SelectedNode.Tag).UserControl;
+            string[] warning = { "Your assignments were not saved!\nChanges are lost." };
+
+            Assert.That(select("Entity Type Assignments Administration"), Is.Empty);
+            Assert.That(select("Trait Assignments Administration"), Is.Empty);
+            Assert.That(Pick(screen(), "cmbEntityType", entityType), Is.Empty);
+            Assert.That(AddRow(Grid(screen()), trait), Is.Empty);
+            Assert.That(select("Entity Type Assignments Administration"), Is.EqualTo(warning));
+            Assert.That(Pick(screen(), "cmbDomain", domain), Is.Empty);
+            Assert.That(AddRow(Grid(screen()), entityType), Is.Empty);
+            Assert.That(select("Domain Administration"), Is.EqualTo(warning));
+        }
+    }
+}
