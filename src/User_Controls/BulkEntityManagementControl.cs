@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
-using DALTELIX.SMM.Service_References;
 
 namespace DALTELIX.SMM.User_Controls
 {
