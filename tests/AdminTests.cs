@@ -65,6 +65,15 @@ namespace MMC.SMM.Tests
             Assert.That(Ui.RowOf(Grid(screen), "Identifier", id), Is.GreaterThanOrEqualTo(0));
             Assert.That(UtilSMM.domainDt.Select("Identifier = '" + id + "'"), Has.Length.EqualTo(1));
 
+            // A second domain saved from the same form, then edited, leaves the first as it is.
+            string second = Setup.NewId("D");
+            Fill(screen, second, "Neurology", "Brain");
+            Assert.That(Ui.Answering(() => Ui.Click(screen, "saveNewButton")), Is.Empty);
+            Ui.Type(Ui.Find<Control>(screen, "txtBoxName"), "Unsaved");
+            Load(screen, second);
+            Assert.That(Ui.Find<Control>(screen, "txtBoxName").Text, Is.EqualTo("Neurology"));
+            Assert.That(Grid(screen).Rows[Ui.RowOf(Grid(screen), "Identifier", id)].Cells["Name"].Value, Is.EqualTo("Cardiology"));
+
             Load(screen, id);
             Ui.Type(Ui.Find<Control>(screen, "txtBoxName"), "Cardiology ward");
             Ui.Choose(Ui.Find<ComboBox>(screen, "cmbStatus"), "inactive");

@@ -282,9 +282,17 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
         {
             // Index is the row's position in UtilSMM.SupportedDomains at the last FillGrid.
             int index = Int32.Parse((string)dataRowView.Row["Index"]);
-            Domain supportedDomain = UtilSMM.SupportedDomains[index].domain;
+            currentObject = Copy(UtilSMM.SupportedDomains[index].domain);
 
-            // The domain and its status are copied, so bound edits do not change the cached one.
+            BindSimpleControls();
+        }
+
+        /// <summary>
+        /// A copy of the domain and its status, so edits bound to the form do not change the
+        /// cached one.
+        /// </summary>
+        private static Domain Copy(Domain supportedDomain)
+        {
             Domain domain = new Domain();
             domain.Identifier = supportedDomain.Identifier;
             domain.Name = supportedDomain.Name;
@@ -297,10 +305,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
                 domain.Status.codeSystemName = supportedDomain.Status.codeSystemName;
                 domain.Status.displayName = supportedDomain.Status.displayName;
             }
-
-            currentObject = domain;
-
-            BindSimpleControls();
+            return domain;
         }
 
         protected override void saveNewButton_Click(object sender, EventArgs e)
@@ -315,8 +320,9 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
                     try
                     {
                         UtilSMM.smmProxy.CreateDomain(domain);
-                        // The new domain is added to the cached list and table without a reload.
-                        UtilSMM.AddSupportedDomain(domain);
+                        // A copy of the new domain is added to the cached list and table without a
+                        // reload; the form stays bound to its own.
+                        UtilSMM.AddSupportedDomain(Copy(domain));
                         FillGrid();
                     }
                     catch (FaultException<UnexpectedError> ex)
