@@ -23,7 +23,7 @@ namespace MMC.SMM.Tests
     {
         private const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
         private Form form;
-        private string domain, otherDomain, entityType, otherType, trait;
+        private string classifier, domain, otherDomain, entityType, otherType, trait;
 
         /// <summary>
         /// Two domains, two entity types and a trait made on the server by another administrator,
@@ -32,7 +32,7 @@ namespace MMC.SMM.Tests
         [SetUp]
         public void CreateData()
         {
-            string classifier = Setup.NewId("C");
+            classifier = Setup.NewId("C");
             domain = Setup.NewId("D");
             otherDomain = Setup.NewId("D");
             entityType = Setup.NewId("E");
@@ -260,19 +260,30 @@ namespace MMC.SMM.Tests
         }
 
         /// <summary>
-        /// In the console, leaving an assignments node warns when it has unsaved rows, and only
-        /// then.
+        /// Opens the console; select picks a node (returning the messages shown), screen gives
+        /// the selected node's screen.
         /// </summary>
-        [Test]
-        public void LeavingTheNodeWithUnsavedRowsWarns()
+        private void OpenConsole(out Func<string, List<string>> select, out Func<Control> screen)
         {
             MMCConsole.ConsoleForm console = new MMCConsole.ConsoleForm(typeof(TestSnapin).Assembly.Location);
             form = console;
             console.Show();
             Ui.Pump();
             TreeView tree = console.Controls.OfType<TreeView>().First();
-            Func<string, List<string>> select = name => Ui.Answering(() => tree.SelectedNode = Node(tree.Nodes, name));
-            Func<Control> screen = () => ((Ironring.Management.MMC.FormNode)tree.SelectedNode.Tag).UserControl;
+            select = name => Ui.Answering(() => tree.SelectedNode = Node(tree.Nodes, name));
+            screen = () => ((Ironring.Management.MMC.FormNode)tree.SelectedNode.Tag).UserControl;
+        }
+
+        /// <summary>
+        /// In the console, leaving an assignments node warns when it has unsaved rows, and only
+        /// then; selected again, the node shows a new screen with the saved state.
+        /// </summary>
+        [Test]
+        public void LeavingTheNodeWithUnsavedRowsWarns()
+        {
+            Func<string, List<string>> select;
+            Func<Control> screen;
+            OpenConsole(out select, out screen);
             string[] warning = { "Your assignments were not saved!\nChanges are lost." };
 
             Assert.That(select("Entity Type Assignments Administration"), Is.Empty);
@@ -283,6 +294,32 @@ namespace MMC.SMM.Tests
             Assert.That(Pick(screen(), "cmbDomain", domain), Is.Empty);
             Assert.That(AddRow(Grid(screen()), entityType), Is.Empty);
             Assert.That(select("Domain Administration"), Is.EqualTo(warning));
+            Assert.That(select("Entity Type Assignments Administration"), Is.Empty);
+            Assert.That(Pick(screen(), "cmbDomain", domain), Is.Empty);
+            Assert.That(Ui.RowOf(Grid(screen()), "IDENTIFIER", entityType), Is.EqualTo(-1));
+            Assert.That(((AssignmentsManagement)screen()).HasChanges, Is.False);
+        }
+
+        /// <summary>
+        /// An entity type saved in EntityType Administration is offered by Trait Assignments once
+        /// its node is selected again.
+        /// </summary>
+        [Test]
+        public void ANodeSelectedAgainShowsWhatAnotherScreenSaved()
+        {
+            Func<string, List<string>> select;
+            Func<Control> screen;
+            OpenConsole(out select, out screen);
+            string id = Setup.NewId("E");
+            Assert.That(select("Trait Assignments Administration"), Is.Empty);
+            Assert.That(Ui.Find<MultiColumnCombo>(screen(), "cmbEntityType").Items, Does.Not.Contain(id));
+            Assert.That(select("EntityType Administration"), Is.Empty);
+            Ui.Type(Ui.Find<Control>(screen(), "txtBoxIdentifier"), id);
+            Ui.Type(Ui.Find<Control>(screen(), "txtBoxName"), "Midwife");
+            Ui.Choose(Ui.Find<ComboBox>(screen(), "cmbClassifier"), classifier);
+            Assert.That(Ui.Answering(() => Ui.Click(screen(), "saveNewButton")), Is.Empty);
+            Assert.That(select("Trait Assignments Administration"), Is.Empty);
+            Assert.That(Ui.Find<MultiColumnCombo>(screen(), "cmbEntityType").Items, Does.Contain(id));
         }
     }
 }

@@ -58,13 +58,16 @@ namespace MMC.SMM.Tests
         }
 
         /// <summary>
-        /// Presses Import and waits for the import to end; returns the messages shown.
+        /// Presses Import (then closes the screen at once when close is set) and waits for the
+        /// import to end; returns the messages shown.
         /// </summary>
-        private static List<string> Import(Control screen)
+        private static List<string> Import(Control screen, bool close = false)
         {
             List<string> shown = Ui.Answering(delegate
             {
-                Ui.Click(screen, "importButton");
+                Ui.Find<Button>(screen, "importButton").PerformClick();
+                if (close)
+                    screen.FindForm().Dispose();
                 DateTime end = DateTime.Now.AddSeconds(30);
                 while (UtilBulkImport.executing && DateTime.Now < end)
                     Ui.Pump();
@@ -100,10 +103,14 @@ namespace MMC.SMM.Tests
             Assert.That(Ui.Find<ComboBox>(again, "cmbImportOption").Text, Is.EqualTo("Add"));
             Assert.That(Ui.Find<DataGridView>(again, "gridMessages").Rows.Count, Is.EqualTo(2));
 
+            // An import that ends after its screen was closed: the screen opened next shows it.
             File.WriteAllText(file, "P1;Ann Smith\n");
             Ui.Find<ComboBox>(again, "cmbImportOption").SelectedIndex = 1;
-            Assert.That(Import(again), Is.Empty);
+            Assert.That(Import(again, true), Is.Empty);
             Assert.That(Said(UtilBulkImport.messages, "P2"), Does.StartWith("Not in the file: deleted"));
+            BulkEntityManagementControl third = Open();
+            Assert.That(Ui.Find<DataGridView>(third, "gridMessages").Rows.Count, Is.EqualTo(2));
+            Assert.That(Ui.Find<Button>(third, "importButton").Enabled, Is.True);
             // The service no longer holds P2, and still holds P1.
             Assert.Throws<FaultException<MinoTia.EIS.FaultContracts.UnexpectedError>>(() => UtilSMM.admProxy.PurgeEntity(domain, "Physician", "P2"));
             UtilSMM.admProxy.PurgeEntity(domain, "Physician", "P1");

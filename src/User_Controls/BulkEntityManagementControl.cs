@@ -286,7 +286,8 @@ namespace DALTELIX.SMM.User_Controls
         }
 
         /// <summary>
-        /// Runs on a WCF worker thread when the import ends; the result is handed to the UI thread.
+        /// Runs on a WCF worker thread when the import ends; the result is handed to the screen on
+        /// the UI thread, or, when the screen was closed meanwhile, only kept in UtilBulkImport.
         /// </summary>
         private static void ImportCallback(IAsyncResult result)
         {
@@ -301,7 +302,17 @@ namespace DALTELIX.SMM.User_Controls
             {
                 error = ex.Message;
             }
-            state.form.Invoke(new MethodInvoker(delegate { state.form.ImportFinished(messages, error); }));
+            try
+            {
+                state.form.Invoke(new MethodInvoker(delegate { state.form.ImportFinished(messages, error); }));
+            }
+            catch (InvalidOperationException)
+            {
+                // The screen was closed (disposed, or its handle gone): the one opened next shows
+                // the result from UtilBulkImport.
+                UtilBulkImport.messages = messages;
+                UtilBulkImport.executing = false;
+            }
         }
 
         private void ImportFinished(DataTable messages, string error)

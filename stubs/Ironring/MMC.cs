@@ -56,9 +56,9 @@ namespace Ironring.Management.MMC
     public class FormNode : BaseNode
     {
         public FormNode(SnapinBase snapin) : base(snapin) { }
-        /// <summary>The control the console creates when the node is first shown.</summary>
+        /// <summary>The control the console creates each time the node is selected.</summary>
         public Type ControlType { get; set; }
-        /// <summary>The instance of ControlType; null until the console first shows the node.</summary>
+        /// <summary>The instance of ControlType shown now; null while the node is not selected.</summary>
         public Control UserControl { get; set; }
         public event NodeNotificationHandler OnDeselectScopeEvent;
         /// <summary>Called by the console when another node is selected.</summary>

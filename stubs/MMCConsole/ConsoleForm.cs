@@ -1,5 +1,6 @@
 // Stands in for MMC (mmc.exe): loads a snap-in assembly, creates its [SnapinIn] class and shows
-// the scope tree, the selected FormNode's control, the root's task menu and the [AboutSnapin] box.
+// the scope tree, the selected FormNode's control (made anew on each selection, as MMC does), the
+// selected node's task menu (Action, and the root's context menu) and the [AboutSnapin] box.
 using System;
 using System.Drawing;
 using System.IO;
@@ -15,6 +16,7 @@ namespace MMCConsole
         readonly TreeView tree = new TreeView { Dock = DockStyle.Left, Width = 300, HideSelection = false };
         readonly Panel pane = new Panel { Dock = DockStyle.Fill };
         M.BaseNode current;
+        MenuItem action;
 
         [STAThread]
         static int Main(string[] args)
@@ -49,16 +51,14 @@ namespace MMCConsole
             snapin.Changed += (s, e) => { Rename(tree.Nodes); tree.Refresh(); };
 
             Menu = new MainMenu();
-            var action = Menu.MenuItems.Add("&Action");
+            action = Menu.MenuItems.Add("&Action");
             var root = snapin.RootNode;
             if (root != null)
             {
                 tree.Nodes.Add(Build(root, snapin.Images.Count > 1 ? 1 : 0));
                 tree.ExpandAll();
-                var ctx = tree.Nodes[0].ContextMenu = new ContextMenu();
-                foreach (var t in root.TaskMenuItems)
-                    foreach (var m in new Menu[] { action, ctx })
-                        m.MenuItems.Add(t.DisplayName, (s, e) => t.Handler(t, root));
+                AddTasks(tree.Nodes[0].ContextMenu = new ContextMenu(), root);
+                tree.SelectedNode = tree.Nodes[0];
             }
             if (at != null)
                 Menu.MenuItems.Add("&Help").MenuItems.Add("&About " + name + "...",
@@ -80,6 +80,13 @@ namespace MMCConsole
             foreach (TreeNode t in nodes) { t.Text = ((M.BaseNode)t.Tag).DisplayName; Rename(t.Nodes); }
         }
 
+        static void AddTasks(Menu menu, M.BaseNode n)
+        {
+            foreach (var t in n.TaskMenuItems)
+                menu.MenuItems.Add(t.DisplayName, (s, e) => t.Handler(t, n));
+        }
+
+        // The old node's screen is discarded after its Deselect, and the new node's made anew.
         void ShowNode(M.BaseNode n)
         {
             if (n == current) return;
@@ -87,9 +94,12 @@ namespace MMCConsole
             current = n;
             old?.Deselect();
             pane.Controls.Clear();
+            if (old != null) { old.UserControl?.Dispose(); old.UserControl = null; }
+            action.MenuItems.Clear();
+            AddTasks(action, n);
             if (n is M.FormNode f && f.ControlType != null)
             {
-                if (f.UserControl == null) f.UserControl = (Control)Activator.CreateInstance(f.ControlType);
+                f.UserControl = (Control)Activator.CreateInstance(f.ControlType);
                 f.UserControl.Dock = DockStyle.Fill;
                 pane.Controls.Add(f.UserControl);
             }
