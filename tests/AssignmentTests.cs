@@ -81,16 +81,24 @@ namespace MMC.SMM.Tests
         }
 
         /// <summary>
+        /// Picks value in the drop-down of the grid's new-record line.
+        /// </summary>
+        private static void PickInNewLine(GridEX grid, string value)
+        {
+            grid.Focus();
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["IDENTIFIER"];
+            grid.BeginEdit(true);
+            ((ComboBox)grid.EditingControl).SelectedValue = value;
+        }
+
+        /// <summary>
         /// Picks value in the drop-down of the grid's new-record line and presses Enter.
         /// </summary>
         private static List<string> AddRow(GridEX grid, string value)
         {
             return Ui.Answering(() =>
             {
-                grid.Focus();
-                grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["IDENTIFIER"];
-                grid.BeginEdit(true);
-                ((ComboBox)grid.EditingControl).SelectedValue = value;
+                PickInNewLine(grid, value);
                 typeof(Control).GetMethod("ProcessDialogKey", NP).Invoke(grid, new object[] { Keys.Enter });
             });
         }
@@ -102,9 +110,14 @@ namespace MMC.SMM.Tests
             Ui.Pump();
         }
 
+        /// <summary>
+        /// Clicks the Mandatory box of row: the grid moves to the cell, the message loop runs,
+        /// then the box changes.
+        /// </summary>
         private static void SetMandatory(GridEX grid, int row, bool value)
         {
             grid.CurrentCell = grid.Rows[row].Cells["IS_MANDATORY"];
+            Ui.Pump();
             grid.CurrentCell.Value = value;
             Ui.Pump();
         }
@@ -211,6 +224,55 @@ namespace MMC.SMM.Tests
             Assert.That(Ui.Answering(() => typeof(Control).GetMethod("ProcessDialogKey", NP).Invoke(grid, new object[] { Keys.Enter })), Is.Empty);
             Assert.That(grid.Rows.Count, Is.EqualTo(rows));
             Assert.That(screen.HasChanges, Is.False);
+        }
+
+        /// <summary>
+        /// A trait picked in the new-record line joins the list as its own row when the user,
+        /// without Enter, ticks Mandatory on another row; that row keeps its trait.
+        /// </summary>
+        [Test]
+        public void TraitPickedThenAnotherRowClickedIsAddedAsItsOwnRow()
+        {
+            string years = Setup.NewId("T");
+            Setup.AsOtherAdministrator(a => a.CreateTrait(new Trait(years, "Years", "", new CE { code = "active" }, new CE { code = "INT" })));
+            UtilSMM.LoadCache();
+            AssignmentsManagementNew screen = Open(new AssignmentsManagementNew(), "cmbEntityType", entityType);
+            GridEX grid = Grid(screen);
+            Assert.That(AddRow(grid, trait), Is.Empty);
+            PickInNewLine(grid, years);
+            SetMandatory(grid, Ui.RowOf(grid, "IDENTIFIER", trait), true);
+
+            Assert.That(grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["IDENTIFIER"].Value + " " + r.Cells["DATA_TYPE"].Value + " " + r.Cells["IS_MANDATORY"].Value),
+                Is.EqualTo(new[] { trait + " TS True", years + " INT False", "  " }));
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(TraitAssigned(trait, entityType) && TraitAssigned(years, entityType), Is.True);
+        }
+
+        /// <summary>
+        /// After a refused entity type the grid has the focus back, so Enter adds the next one.
+        /// The refusal comes from Enter as the keyboard gives it: KeyDown commits, and the key's
+        /// character arrives while the message box is open.
+        /// </summary>
+        [Test]
+        public void EntityTypeAddedAfterARefusedOne()
+        {
+            AssignmentsManagement screen = Open(new AssignmentsManagement(), "cmbDomain", domain);
+            GridEX grid = Grid(screen);
+            Assert.That(AddRow(grid, entityType), Is.Empty);
+            List<string> shown = Ui.Handling(delegate
+            {
+                PickInNewLine(grid, entityType);
+                typeof(Control).GetMethod("OnKeyDown", NP).Invoke(grid, new object[] { new KeyEventArgs(Keys.Enter) });
+            }, delegate(Form dialog, int index)
+            {
+                typeof(Control).GetMethod("OnKeyPress", NP).Invoke(grid, new object[] { new KeyPressEventArgs('\r') });
+                dialog.Close();
+            });
+            Assert.That(shown, Is.EqualTo(new[] { "This entity type is already assigned to current domain." }));
+            Assert.That(grid.ContainsFocus, Is.True);
+            Assert.That(AddRow(grid, otherType), Is.Empty);
+            Assert.That(grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["IDENTIFIER"].Value + " " + r.Cells["NAME"].Value),
+                Is.EqualTo(new[] { entityType + " Physician", otherType + " Nurse", " " }));
         }
 
         /// <summary>
