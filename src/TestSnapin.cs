@@ -256,6 +256,7 @@ namespace DALTELIX.SMM
                 RootNode.Snapin.Refresh();
 
             }
+            conn.Dispose();
         }
         #endregion ---------------- Protected and private methods -------------
     }

@@ -160,17 +160,12 @@ namespace DALTELIX.SMM
         /// </summary>
         public static void RefreshPoxy()
         {
-            // Close can throw, for example on a faulted channel. The exception is swallowed so the
-            // new proxies are still created. If the first Close throws, the remaining proxies are
-            // not closed.
-            try
-            {
-                queryProxy.Close();
-                smmProxy.Close();
-                admProxy.Close();
-                bulkProxy.Close();
-            }
-            catch { }
+            // Close can throw, for example on a faulted channel. That proxy is aborted instead, so
+            // every old proxy is released and the new proxies are still created.
+            try { queryProxy.Close(); } catch { queryProxy.Abort(); }
+            try { smmProxy.Close(); } catch { smmProxy.Abort(); }
+            try { admProxy.Close(); } catch { admProxy.Abort(); }
+            try { bulkProxy.Close(); } catch { bulkProxy.Abort(); }
             queryProxy = loadQueryProxy();
             smmProxy = loadSmmProxy();
             admProxy = loadAdmProxy();
@@ -191,7 +186,7 @@ namespace DALTELIX.SMM
             {
                 bulkProxy.Close();
             }     
-            catch { }       
+            catch { bulkProxy.Abort(); }       
             bulkProxy = loadBulkProxy();
         }
 
@@ -287,9 +282,10 @@ namespace DALTELIX.SMM
                 catch (Exception ex)
                 {
                     System.Windows.Forms.MessageBox.Show(ex.Message);
+                    // Left unset, so the next screen loads the cache again.
+                    return;
                 }
             }
-            // This is set even when the load ended in the general catch above.
             isCacheLoaded = true;
         }
         /// <summary>

@@ -81,24 +81,26 @@ namespace MMC.SMM.Tests
         }
 
         /// <summary>
-        /// Picks value in the drop-down of the grid's new-record line.
+        /// Picks value in the drop-down of the grid's new-record line, or of the row showing
+        /// replaced.
         /// </summary>
-        private static void PickInNewLine(GridEX grid, string value)
+        private static void PickInNewLine(GridEX grid, string value, string replaced = null)
         {
             grid.Focus();
-            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["IDENTIFIER"];
+            grid.CurrentCell = grid.Rows[replaced == null ? grid.Rows.Count - 1 : Ui.RowOf(grid, "IDENTIFIER", replaced)].Cells["IDENTIFIER"];
             grid.BeginEdit(true);
             ((ComboBox)grid.EditingControl).SelectedValue = value;
         }
 
         /// <summary>
-        /// Picks value in the drop-down of the grid's new-record line and presses Enter.
+        /// Picks value in the drop-down of the grid's new-record line (or of the row showing
+        /// replaced) and presses Enter.
         /// </summary>
-        private static List<string> AddRow(GridEX grid, string value)
+        private static List<string> AddRow(GridEX grid, string value, string replaced = null)
         {
             return Ui.Answering(() =>
             {
-                PickInNewLine(grid, value);
+                PickInNewLine(grid, value, replaced);
                 typeof(Control).GetMethod("ProcessDialogKey", NP).Invoke(grid, new object[] { Keys.Enter });
             });
         }
@@ -158,10 +160,46 @@ namespace MMC.SMM.Tests
             Assert.That(screen.HasChanges, Is.False);
             Assert.That(Colour(grid, entityType), Is.EqualTo(Color.Empty));
 
+            // Removed and added again before the save: it stays assigned.
             DeleteRow(grid, entityType);
+            Assert.That(AddRow(grid, entityType), Is.Empty);
+            Assert.That(AddRow(grid, otherType), Is.Empty);
             Assert.That(Save(screen), Is.Empty);
+            Assert.That(Assigned(domain, entityType) && Assigned(domain, otherType), Is.True);
+
+            // The other row removed and its entity type picked on the first: the assignment moves.
+            DeleteRow(grid, otherType);
+            Assert.That(AddRow(grid, otherType, entityType), Is.Empty);
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(new[] { Assigned(domain, entityType), Assigned(domain, otherType) }, Is.EqualTo(new[] { false, true }));
+            Assert.That(grid.Rows[Ui.RowOf(grid, "IDENTIFIER", otherType)].Cells["NAME"].Value, Is.EqualTo("Nurse"));
+
+            DeleteRow(grid, otherType);
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(Assigned(domain, otherType), Is.False);
+            Assert.That(Ui.RowOf(grid, "IDENTIFIER", otherType), Is.EqualTo(-1));
+        }
+
+        /// <summary>
+        /// A save that fails partway keeps what it sent: the next save sends only the rest.
+        /// </summary>
+        [Test]
+        public void EntityTypeSaveThatFailsPartwayIsNotSentAgain()
+        {
+            Setup.AsOtherAdministrator(a => { a.AssignEntityTypeToDomain(entityType, domain); a.AssignEntityTypeToDomain(otherType, domain); });
+            UtilSMM.LoadCache();
+            AssignmentsManagement screen = Open(new AssignmentsManagement(), "cmbDomain", domain);
+            GridEX grid = Grid(screen);
+            DeleteRow(grid, entityType);
+            DeleteRow(grid, otherType);
+            Setup.AsOtherAdministrator(a => a.RemoveEntityTypeFromDomain(otherType, domain));
+            Assert.That(Save(screen), Is.EqualTo(new[] { "The entity type is not assigned to the domain.\n" + domain }));
             Assert.That(Assigned(domain, entityType), Is.False);
-            Assert.That(Ui.RowOf(grid, "IDENTIFIER", entityType), Is.EqualTo(-1));
+
+            Setup.AsOtherAdministrator(a => a.AssignEntityTypeToDomain(otherType, domain));
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(Assigned(domain, otherType), Is.False);
+            Assert.That(screen.HasChanges, Is.False);
         }
 
         [Test]
@@ -201,14 +239,21 @@ namespace MMC.SMM.Tests
             Assert.That(screen.HasChanges, Is.False);
             Assert.That(TraitAssigned(trait, entityType), Is.True);
 
+            // Removed and added again before the save: it stays assigned.
+            DeleteRow(grid, trait);
+            Assert.That(AddRow(grid, trait), Is.Empty);
+            Assert.That(Save(screen), Is.Empty);
+            Assert.That(TraitAssigned(trait, entityType), Is.True);
+
             DeleteRow(grid, trait);
             Assert.That(Save(screen), Is.Empty);
             Assert.That(TraitAssigned(trait, entityType), Is.False);
         }
 
         /// <summary>
-        /// A trait already assigned is refused with a message; a new-record line with only the
-        /// mandatory box ticked (no trait picked) is dropped without one.
+        /// A trait already assigned is refused with a message, also when it was added in the grid
+        /// after switching entity type; a new-record line with only the mandatory box ticked (no
+        /// trait picked) is dropped without one.
         /// </summary>
         [Test]
         public void TraitAlreadyAssignedOrNotPickedIsRefused()
@@ -224,6 +269,10 @@ namespace MMC.SMM.Tests
             Assert.That(Ui.Answering(() => typeof(Control).GetMethod("ProcessDialogKey", NP).Invoke(grid, new object[] { Keys.Enter })), Is.Empty);
             Assert.That(grid.Rows.Count, Is.EqualTo(rows));
             Assert.That(screen.HasChanges, Is.False);
+
+            Assert.That(Pick(screen, "cmbEntityType", otherType), Is.Empty);
+            Assert.That(AddRow(grid, trait), Is.Empty);
+            Assert.That(AddRow(grid, trait), Is.EqualTo(new[] { "This trait is already assigned to current entity type." }));
         }
 
         /// <summary>

@@ -210,8 +210,11 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             {
             LoadAll();
             }
-         catch
+         catch (Exception ex)
             {
+            // The rows loaded before the error stay, unchanged, and the user is told.
+            assignmentDS.AcceptChanges();
+            MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
          if (UtilSMM.domainDt != null && UtilSMM.domainDt.Rows.Count > 0)
             {
@@ -290,11 +293,11 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
                else
                   isError = true;
                }
-            if (isError)
-               {
-               e.Cancel = true;
-               gridEX1.CancelCurrentEdit();
-               }
+            }
+         if (isError)
+            {
+            e.Cancel = true;
+            gridEX1.CancelCurrentEdit();
             }
          }
       private void gridEX1_LoadingRow(object sender, RowLoadEventArgs e)
@@ -318,22 +321,24 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             gridEX1.CancelCurrentEdit();
          }
       /// <summary>
-      /// Sends the pending grid changes one row at a time. Returns false at the first failed call,
-      /// and the calls made before it stay applied. Returns true when nothing changed.
+      /// Sends the pending grid changes one row at a time. Returns false at the first failed call;
+      /// the rows sent before it stay applied and accepted, so a later save does not send them
+      /// again. Returns true when nothing changed.
       /// </summary>
       private bool SaveChanges()
          {
          bool changeSaved = false;
 			List<string> domainIdentifiers = new List<string>();
          domainIdentifiers.Add(currentDomain);
-         AssignmentDS.ENTITY_TYPEDataTable changes = assignmentDS.ENTITY_TYPE.GetChanges() as AssignmentDS.ENTITY_TYPEDataTable;
-         if (changes != null)
+         // The changed rows of the table itself, the deleted ones first, so an entity type removed
+         // and then added again, or picked on another row, is assigned after its removal.
+         List<DataRow> changes = new List<DataRow>(assignmentDS.ENTITY_TYPE.Select("", "", DataViewRowState.Deleted));
+         changes.AddRange(assignmentDS.ENTITY_TYPE.Select("", "", DataViewRowState.Added | DataViewRowState.ModifiedCurrent));
+         if (changes.Count > 0)
             {
-            // The loop runs backwards because AcceptChanges on a deleted row removes it from
-            // changes.
-            for (int j = changes.Rows.Count - 1; j >= 0; j--)
+            for (int j = 0; j < changes.Count; j++)
                {
-               AssignmentDS.ENTITY_TYPERow row = (AssignmentDS.ENTITY_TYPERow)changes.Rows[j];
+               AssignmentDS.ENTITY_TYPERow row = (AssignmentDS.ENTITY_TYPERow)changes[j];
                if (row.RowState == DataRowState.Deleted)
                   {
                   // A deleted row's current values cannot be read, so the row is restored to get
@@ -372,6 +377,24 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
 
 						suppDomain.EntityTypeList.Add(etT);
 
+						row.AcceptChanges();
+						}
+
+					// Another entity type picked on a saved row moves the assignment to it.
+					if (row.RowState == DataRowState.Modified)
+						{
+						string originalIdentifier = (string)row["IDENTIFIER", DataRowVersion.Original];
+						if (originalIdentifier != row.IDENTIFIER && (!UtilSMM.AssignEntityTypeToDomain(row.IDENTIFIER, currentDomain) || !UtilSMM.RemoveEntityTypeFromDomain(originalIdentifier, currentDomain)))
+							return false;
+
+						row.NAME = ((AssignmentDS.ENTITY_TYPE_ALLRow)assignmentDS.ENTITY_TYPE_ALL.Select("IDENTIFIER = '" + row.IDENTIFIER.Replace("'", "''") + "'")[0]).NAME;
+						foreach (MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType etT in suppDomain.EntityTypeList)
+							if (etT.EntityTypeIdentifier == originalIdentifier)
+								{
+								etT.EntityTypeIdentifier = row.IDENTIFIER;
+								etT.EntityTypeName = row.NAME;
+								break;
+								}
 						row.AcceptChanges();
 						}
                }

@@ -304,8 +304,11 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             {
                 LoadAll();
             }
-            catch
+            catch (Exception ex)
             {
+                // The rows loaded before the error stay, unchanged, and the user is told.
+                this.assignmentDS.AcceptChanges();
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             if (assignmentDS.ENTITY_TYPE_ALL.Count > 0)
@@ -324,16 +327,15 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
         private bool SaveChanges()
         {
             bool someChanges = false;
-            // GetChanges returns a copy holding only changed rows, or null when there are none.
-            // AcceptChanges below acts on the copy, not on assignmentDS.
-            AssignmentDS.TRAITDataTable t_table = this.assignmentDS.TRAIT.GetChanges() as AssignmentDS.TRAITDataTable;
-            if (t_table != null)
+            // The changed rows of assignmentDS itself, in row order: AcceptChanges below acts on
+            // them, so rows sent before a failed call are not sent again, and a trait deleted and
+            // then added again is removed before it is created again.
+            DataRow[] t_table = this.assignmentDS.TRAIT.Select("", "", DataViewRowState.Added | DataViewRowState.ModifiedCurrent | DataViewRowState.Deleted);
+            if (t_table.Length > 0)
             {
-                // Runs backwards because AcceptChanges on a deleted row removes it from the copy
-                // and shifts the later indexes.
-                for (int i = t_table.Rows.Count - 1; i >= 0; i--)
+                for (int i = 0; i < t_table.Length; i++)
                 {
-                    AssignmentDS.TRAITRow r = (AssignmentDS.TRAITRow)t_table.Rows[i];
+                    AssignmentDS.TRAITRow r = (AssignmentDS.TRAITRow)t_table[i];
                     if (r.RowState == DataRowState.Deleted)
                     {
                         // A deleted row's current values cannot be read. The row is restored to

@@ -32,7 +32,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
         #region Dispose
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
                 // Bindings are cleared before the container is disposed so no control stays bound
                 // to the current record.
@@ -40,7 +40,8 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
                 {
                     item.DataBindings.Clear();
                 }
-                components.Dispose();
+                if (components != null)
+                    components.Dispose();
             }
             base.Dispose(disposing);
         }
