@@ -171,6 +171,7 @@ namespace DALTELIX.SMM
             admProxy = loadAdmProxy();
             bulkProxy = loadBulkProxy();
             isCacheLoaded = false;
+            domainDt = null;
             SupportedDomains = null;
             SupportedEntityClassifiers = null;
             SupportedTraits = null;

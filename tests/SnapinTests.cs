@@ -92,11 +92,30 @@ namespace MMC.SMM.Tests
             return Common.Util.GetConfigSetting(key, UtilSMM.DllPath, UtilSMM.DllFile);
         }
 
+        /// <summary>
+        /// Selects node; returns the messages shown, and the node's screen's domain list.
+        /// </summary>
+        private List<string> Select(TreeNode node, out ComboBox domains)
+        {
+            List<string> shown = Ui.Answering(() => root.TreeView.SelectedNode = node);
+            domains = Ui.Find<ComboBox>(((Ironring.Management.MMC.FormNode)node.Tag).UserControl, "cmbDomain");
+            return shown;
+        }
+
+        /// <summary>
+        /// Pointed at a port where nothing answers, the assignments screen tells so and opens
+        /// empty; pointed back, it loads again.
+        /// </summary>
         [Test]
         public void ConnectionConfigurationSavesTheSettingsRebuildsTheProxiesAndRenamesTheRoot()
         {
             string port = Setup.Port.ToString();
             string stsServer = Setting("STSServer");
+            Setup.AsOtherAdministrator(a => a.CreateDomain(new Domain { Identifier = Setup.NewId("D"), Name = "Ward", Status = new CE { code = "active" } }));
+            TreeNode assignments = root.Nodes.Cast<TreeNode>().Single(node => node.Text == "Entity Type Assignments Administration");
+            ComboBox domains;
+            Assert.That(Select(assignments, out domains), Is.Empty);
+            Ui.Answering(() => root.TreeView.SelectedNode = root);
             Configure("8799", "sts.example", "cancelButton");
             Assert.That(Setting("ServiceEndpointPort"), Is.EqualTo(port));
             Assert.That(UtilSMM.smmProxy.Endpoint.Address.Uri.Port, Is.EqualTo(Setup.Port));
@@ -108,13 +127,18 @@ namespace MMC.SMM.Tests
                 Assert.That(UtilSMM.smmProxy.Endpoint.Address.Uri.Port, Is.EqualTo(8799));
                 Assert.That(UtilSMM.queryProxy.Endpoint.Address.Uri.Port, Is.EqualTo(8799));
                 Assert.That(root.Text, Is.EqualTo("Service Management (localhost:8799) "));
+                Assert.That(Select(assignments, out domains), Has.Count.EqualTo(2));
+                Assert.That(domains.Items, Is.Empty);
             }
             finally
             {
+                Ui.Answering(() => root.TreeView.SelectedNode = root);
                 Configure(port, stsServer, "okButton");
             }
             Assert.That(Setting("ServiceEndpointPort"), Is.EqualTo(port));
             Assert.That(UtilSMM.smmProxy.Endpoint.Address.Uri.Port, Is.EqualTo(Setup.Port));
+            Assert.That(Select(assignments, out domains), Is.Empty);
+            Assert.That(domains.Items, Is.Not.Empty);
         }
     }
 }
