@@ -226,7 +226,7 @@ namespace DALTELIX.SMM
             // The service cache and both proxies are refreshed before LoadCache, so the cache is
             // reloaded through the current proxies.
             UtilSMM.RefreshServiceCache();
-            UtilSMM.RefreshPoxy();
+            UtilSMM.RefreshProxy();
             UtilSMM.RefreshBulkImportProxy();
             UtilSMM.LoadCache();
         }
@@ -245,7 +245,7 @@ namespace DALTELIX.SMM
                 // The token-service settings are written to MMC.SMM.dll's configuration before the
                 // proxy is rebuilt, so the new proxy uses them.
                 Util.SetConfigSTS(UtilSMM.STSServer, UtilSMM.STSPort, UtilSMM.DllPath, "MMC.SMM.dll");
-                UtilSMM.RefreshPoxy();
+                UtilSMM.RefreshProxy();
                 // When a restart is requested the application exits here, and the node caption is
                 // not updated.
                 if (bo.Restart) Application.Exit();

@@ -14,6 +14,6 @@ namespace DALTELIX.SMM
         public static bool executing = false;
         public static DataTable messages = null;
         public static int? domainSelectedIndex = null;
-        public static int? importOptionSlectedIndex = null;
+        public static int? importOptionSelectedIndex = null;
     }
 }

@@ -39,7 +39,7 @@ namespace DALTELIX.SMM
         /// <summary>
         /// Setters ignore null, so a caller cannot clear a stored value. A non-null value updates
         /// memory and the config file immediately. Open proxies keep their old address until
-        /// RefreshPoxy builds new ones.
+        /// RefreshProxy builds new ones.
         /// </summary>
         public static string ServiceEndpointServer
         {
@@ -158,7 +158,7 @@ namespace DALTELIX.SMM
         /// lookup caches, so callers must run LoadCache or the Load methods before reading them
         /// again.
         /// </summary>
-        public static void RefreshPoxy()
+        public static void RefreshProxy()
         {
             // Close can throw, for example on a faulted channel. That proxy is aborted instead, so
             // every old proxy is released and the new proxies are still created.

@@ -142,21 +142,21 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             // That is why every reload of the classifiers is followed by FillGrid.
             string[] splitInfo = ((string)dataRowView.Row["Index"]).Split('/');
             EIS_Extension.SupportedEntityClassifier supportedEntityClassifier = UtilSMM.SupportedEntityClassifiers[int.Parse(splitInfo[0])];
-            EIS_Extension.SupportedEntityType supportedEnityType = supportedEntityClassifier.SupportedEntityTypes[int.Parse(splitInfo[1])];
+            EIS_Extension.SupportedEntityType supportedEntityType = supportedEntityClassifier.SupportedEntityTypes[int.Parse(splitInfo[1])];
 
             // The status is copied into a new CE so that choices bound to the status combo change
             // only the edited object, not the cached SupportedEntityType.
             HL7Types.CE status = new HL7Types.CE();
-            status.code = supportedEnityType.Status.code;
-            status.codeSystem = supportedEnityType.Status.codeSystem;
-            status.codeSystemName = supportedEnityType.Status.codeSystemName;
-            status.displayName = supportedEnityType.Status.displayName;
+            status.code = supportedEntityType.Status.code;
+            status.codeSystem = supportedEntityType.Status.codeSystem;
+            status.codeSystemName = supportedEntityType.Status.codeSystemName;
+            status.displayName = supportedEntityType.Status.displayName;
 
             // Create entity type
             EIS_Extension.EntityType entityType = new EIS_Extension.EntityType(
-                supportedEnityType.Identifier,
-                supportedEnityType.Name,
-                supportedEnityType.Description,
+                supportedEntityType.Identifier,
+                supportedEntityType.Name,
+                supportedEntityType.Description,
                 status);
             // The classifier identifier comes from the classifier that holds the type, because it
             // is looked up by position rather than read from the type.
@@ -178,7 +178,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
         /// <param name="e"></param>
         protected override void saveNewButton_Click(object sender, EventArgs e)
         {
-            //If valid objec chosen in grid
+            //If valid object chosen in grid
             if (this.currentObject != null)
             {
                 EIS_Extension.EntityType entityType = (EIS_Extension.EntityType)this.currentObject;
@@ -265,7 +265,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
         /// <param name="e"></param>
         protected override void updateButton_Click(object sender, EventArgs e)
         {
-            //If valid objec chosen in grid
+            //If valid object chosen in grid
             if (this.currentObject != null)
             {
                 EIS_Extension.EntityType entityType = (EIS_Extension.EntityType)this.currentObject;

@@ -225,7 +225,7 @@ namespace DALTELIX.SMM.User_Controls
             // What the screen showed when it was last open.
             txtBoxFile.Text = UtilBulkImport.fileName;
             cmbDomain.SelectedIndex = UtilBulkImport.domainSelectedIndex ?? -1;
-            cmbImportOption.SelectedIndex = UtilBulkImport.importOptionSlectedIndex ?? -1;
+            cmbImportOption.SelectedIndex = UtilBulkImport.importOptionSelectedIndex ?? -1;
             importButton.Enabled = !UtilBulkImport.executing;
             gridMessages.SetDataBinding(UtilBulkImport.messages, "");
         }
@@ -267,7 +267,7 @@ namespace DALTELIX.SMM.User_Controls
 
             UtilBulkImport.fileName = fileName;
             UtilBulkImport.domainSelectedIndex = cmbDomain.SelectedIndex;
-            UtilBulkImport.importOptionSlectedIndex = cmbImportOption.SelectedIndex;
+            UtilBulkImport.importOptionSelectedIndex = cmbImportOption.SelectedIndex;
             UtilBulkImport.messages = null;
             gridMessages.SetDataBinding(null, "");
             try
@@ -275,7 +275,7 @@ namespace DALTELIX.SMM.User_Controls
                 byte[] file = File.ReadAllBytes(fileName);
                 UtilSMM.bulkProxy.BeginImportPhysicians(file, (string)cmbDomain.SelectedValue, cmbImportOption.Text, UtilSMM.ImportPriority,
                     new AsyncCallback(ImportCallback),
-                    new ImportState(this, UtilSMM.bulkProxy, fileName, UtilBulkImport.domainSelectedIndex, UtilBulkImport.importOptionSlectedIndex));
+                    new ImportState(this, UtilSMM.bulkProxy, fileName, UtilBulkImport.domainSelectedIndex, UtilBulkImport.importOptionSelectedIndex));
                 UtilBulkImport.executing = true;
                 importButton.Enabled = false;
             }
