@@ -57,16 +57,16 @@ namespace DALTELIX.SMM
                 BaseNode.DefaultResultPaneImages = m_SharedResultViewImages;
 
                 // create the root node of the scope tree
-                BaseNode nodeProtocolComposite = new BaseNode(this);
-                nodeProtocolComposite.Pasteable = true;
+                BaseNode nodeRoot = new BaseNode(this);
+                nodeRoot.Pasteable = true;
 
-                nodeProtocolComposite.DisplayName = DisplayName;
+                nodeRoot.DisplayName = DisplayName;
 
                 //	Create a menu to allow refreshing of the cache
                 MenuItem mnuRefreshCache = new MenuItem(
                     "Refresh cache",			//display name
                     "Refresh cache",			//accessible name (announced by screenreaders)
-                    new MenuCommandHandler(ServiceMenu));
+                    new MenuCommandHandler(RefreshCache));
 
 
                 //	Create a menu to allow showing server connection information
@@ -76,12 +76,12 @@ namespace DALTELIX.SMM
                     new MenuCommandHandler(ConnectionConfiguration));
 
 
-                nodeProtocolComposite.AddTaskMenuItem(mnuRefreshCache);
-                nodeProtocolComposite.AddTaskMenuItem(mnuConnectionConfiguration);
+                nodeRoot.AddTaskMenuItem(mnuRefreshCache);
+                nodeRoot.AddTaskMenuItem(mnuConnectionConfiguration);
                 
                 // RootNode must be assigned before the Create* calls, because each one adds its
                 // node through RootNode.AddChild.
-                RootNode = nodeProtocolComposite;
+                RootNode = nodeRoot;
 
                 // add child nodes
                 this.CreateFormETClassifierNode();
@@ -221,7 +221,7 @@ namespace DALTELIX.SMM
         }
 
         //	Refresh the service cache and proxies
-        protected void ServiceMenu(Object sender, BaseNode arg)
+        protected void RefreshCache(Object sender, BaseNode arg)
         {
             // The service cache and both proxies are refreshed before LoadCache, so the cache is
             // reloaded through the current proxies.

@@ -34,7 +34,7 @@ namespace MMC.SMM.Tests
         {
             Ui.Type(Ui.Find<Control>(screen, "txtBoxIdentifier"), identifier);
             Ui.Type(Ui.Find<Control>(screen, "txtBoxName"), name);
-            Ui.Type(Ui.Find<Control>(screen, screen is TraitManagementControl ? "cmbDescription" : "txtBoxDescription"), description);
+            Ui.Type(Ui.Find<Control>(screen, "txtBoxDescription"), description);
         }
 
         private static DataGridView Grid(Control screen)

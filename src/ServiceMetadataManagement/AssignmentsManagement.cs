@@ -349,10 +349,10 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
                   if (!UtilSMM.RemoveEntityTypeFromDomain(entityTypeIdentifier, currentDomain))
                      return false;
                   
-						foreach (MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType etT in suppDomain.EntityTypeList)
-							if (etT.EntityTypeIdentifier == entityTypeIdentifier)
+						foreach (MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType associatedEntityType in suppDomain.EntityTypeList)
+							if (associatedEntityType.EntityTypeIdentifier == entityTypeIdentifier)
 								{
-								suppDomain.EntityTypeList.Remove(etT);
+								suppDomain.EntityTypeList.Remove(associatedEntityType);
 								// Leaving the loop at once stops enumeration of a list that was
 								// just modified.
 								break;
@@ -367,15 +367,15 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
 						if (!UtilSMM.AssignEntityTypeToDomain(row.IDENTIFIER, currentDomain))
 							return false;
 
-						MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType etT = new MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType();
-						etT.EntityTypeIdentifier = row.IDENTIFIER;
-						etT.EntityTypeName = row.NAME;
+						MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType associatedEntityType = new MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType();
+						associatedEntityType.EntityTypeIdentifier = row.IDENTIFIER;
+						associatedEntityType.EntityTypeName = row.NAME;
 						
 						// The list is null when the domain had no assignments.
 						if (suppDomain.EntityTypeList == null)
 							suppDomain.EntityTypeList = new List<MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType>();
 
-						suppDomain.EntityTypeList.Add(etT);
+						suppDomain.EntityTypeList.Add(associatedEntityType);
 
 						row.AcceptChanges();
 						}
@@ -388,11 +388,11 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
 							return false;
 
 						row.NAME = ((AssignmentDS.ENTITY_TYPE_ALLRow)assignmentDS.ENTITY_TYPE_ALL.Select("IDENTIFIER = '" + row.IDENTIFIER.Replace("'", "''") + "'")[0]).NAME;
-						foreach (MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType etT in suppDomain.EntityTypeList)
-							if (etT.EntityTypeIdentifier == originalIdentifier)
+						foreach (MinoTia.HL7.ITS.Extension.EIS.AssociatedEntityType associatedEntityType in suppDomain.EntityTypeList)
+							if (associatedEntityType.EntityTypeIdentifier == originalIdentifier)
 								{
-								etT.EntityTypeIdentifier = row.IDENTIFIER;
-								etT.EntityTypeName = row.NAME;
+								associatedEntityType.EntityTypeIdentifier = row.IDENTIFIER;
+								associatedEntityType.EntityTypeName = row.NAME;
 								break;
 								}
 						row.AcceptChanges();

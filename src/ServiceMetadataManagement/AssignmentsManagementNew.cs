@@ -74,10 +74,10 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
         private void FillAllSupportedEntityTypes()
         {
             this.assignmentDS.ENTITY_TYPE_ALL.Rows.Clear();
-            for (int sec = 0; sec < UtilSMM.SupportedEntityClassifiers.Count; sec++)
+            for (int i = 0; i < UtilSMM.SupportedEntityClassifiers.Count; i++)
             {
-                for (int sed = 0; sed < UtilSMM.SupportedEntityClassifiers[sec].SupportedEntityTypes.Count; sed++)
-                    this.assignmentDS.ENTITY_TYPE_ALL.AddENTITY_TYPE_ALLRow(UtilSMM.SupportedEntityClassifiers[sec].SupportedEntityTypes[sed].Identifier, UtilSMM.SupportedEntityClassifiers[sec].SupportedEntityTypes[sed].Name);
+                for (int j = 0; j < UtilSMM.SupportedEntityClassifiers[i].SupportedEntityTypes.Count; j++)
+                    this.assignmentDS.ENTITY_TYPE_ALL.AddENTITY_TYPE_ALLRow(UtilSMM.SupportedEntityClassifiers[i].SupportedEntityTypes[j].Identifier, UtilSMM.SupportedEntityClassifiers[i].SupportedEntityTypes[j].Name);
             }
             cmbEntityType.SetDataBinding(assignmentDS, "ENTITY_TYPE_ALL");
             // Display and value are both the identifier string, which ValueChanged casts with
@@ -96,15 +96,15 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             this.assignmentDS.ENTITY_TYPE.Rows.Clear();
             if (UtilSMM.SupportedEntityClassifiers.Count > 0)
             {
-                foreach (SupportedEntityClassifier sec in UtilSMM.SupportedEntityClassifiers)
+                foreach (SupportedEntityClassifier classifier in UtilSMM.SupportedEntityClassifiers)
                 {
-                    foreach (SupportedEntityType sed in sec.SupportedEntityTypes)
+                    foreach (SupportedEntityType entityType in classifier.SupportedEntityTypes)
                     {
-                        if (sed.Identifier == entityTypeIdentifier)
+                        if (entityType.Identifier == entityTypeIdentifier)
                         {
                             AssignmentDS.ENTITY_TYPERow r = this.assignmentDS.ENTITY_TYPE.NewENTITY_TYPERow();
-                            r.IDENTIFIER = sed.Identifier;
-                            r.NAME = sed.Name;
+                            r.IDENTIFIER = entityType.Identifier;
+                            r.NAME = entityType.Name;
                             this.assignmentDS.ENTITY_TYPE.AddENTITY_TYPERow(r);
                             // Seeded rows are accepted so they do not count toward HasChanges or
                             // get coloured as new.
@@ -330,22 +330,22 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             // The changed rows of assignmentDS itself, in row order: AcceptChanges below acts on
             // them, so rows sent before a failed call are not sent again, and a trait deleted and
             // then added again is removed before it is created again.
-            DataRow[] t_table = this.assignmentDS.TRAIT.Select("", "", DataViewRowState.Added | DataViewRowState.ModifiedCurrent | DataViewRowState.Deleted);
-            if (t_table.Length > 0)
+            DataRow[] changes = this.assignmentDS.TRAIT.Select("", "", DataViewRowState.Added | DataViewRowState.ModifiedCurrent | DataViewRowState.Deleted);
+            if (changes.Length > 0)
             {
-                for (int i = 0; i < t_table.Length; i++)
+                for (int i = 0; i < changes.Length; i++)
                 {
-                    AssignmentDS.TRAITRow r = (AssignmentDS.TRAITRow)t_table[i];
+                    AssignmentDS.TRAITRow r = (AssignmentDS.TRAITRow)changes[i];
                     if (r.RowState == DataRowState.Deleted)
                     {
                         // A deleted row's current values cannot be read. The row is restored to
                         // read IDENTIFIER, then deleted again so AcceptChanges removes it.
                         r.RejectChanges();
-                        string trait_id = r.IDENTIFIER;
+                        string traitIdentifier = r.IDENTIFIER;
                         r.Delete();
 
                         // The first back-end call that fails stops the loop and returns false.
-                        if (!UtilSMM.RemoveTraitAssignments(trait_id, currentEntityType))
+                        if (!UtilSMM.RemoveTraitAssignments(traitIdentifier, currentEntityType))
                             return false;
                     }
                     else if (r.RowState == DataRowState.Added)

@@ -24,7 +24,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
         private Label label4;
         private Janus.Windows.GridEX.EditControls.EditBox txtBoxName;
         private Label label3;
-        private Janus.Windows.GridEX.EditControls.EditBox cmbDescription;
+        private Janus.Windows.GridEX.EditControls.EditBox txtBoxDescription;
         private Label label2;
         private Janus.Windows.GridEX.EditControls.EditBox txtBoxIdentifier;
         private Label label1;
@@ -110,23 +110,23 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             // Index holds the position in UtilSMM.SupportedTraits at the time FillGrid ran. It is
             // only valid while that list has not been reloaded without a refill.
             int i = int.Parse((string)dataRowView.Row["Index"]);
-            SupportedTrait soTrait = UtilSMM.SupportedTraits[i];
+            SupportedTrait supportedTrait = UtilSMM.SupportedTraits[i];
 
             // Status and DataType are copied into new CE objects so that binding edits do not
             // change the cached trait before it is saved.
             MinoTia.HL7.ITS.CE _status = new MinoTia.HL7.ITS.CE();
-            _status.code = soTrait.trait.Status.code;
-            _status.codeSystem = soTrait.trait.Status.codeSystem;
-            _status.codeSystemName = soTrait.trait.Status.codeSystemName;
-            _status.displayName = soTrait.trait.Status.displayName;
+            _status.code = supportedTrait.trait.Status.code;
+            _status.codeSystem = supportedTrait.trait.Status.codeSystem;
+            _status.codeSystemName = supportedTrait.trait.Status.codeSystemName;
+            _status.displayName = supportedTrait.trait.Status.displayName;
 
             MinoTia.HL7.ITS.CE _dataType = new MinoTia.HL7.ITS.CE();
-            _dataType.code = soTrait.trait.DataType.code;
-            _dataType.codeSystem = soTrait.trait.DataType.codeSystem;
-            _dataType.codeSystemName = soTrait.trait.DataType.codeSystemName;
-            _dataType.displayName = soTrait.trait.DataType.displayName;
+            _dataType.code = supportedTrait.trait.DataType.code;
+            _dataType.codeSystem = supportedTrait.trait.DataType.codeSystem;
+            _dataType.codeSystemName = supportedTrait.trait.DataType.codeSystemName;
+            _dataType.displayName = supportedTrait.trait.DataType.displayName;
 
-            Trait _trait = new Trait(soTrait.trait.Identifier, soTrait.trait.Name, soTrait.trait.Description, _status, _dataType);
+            Trait _trait = new Trait(supportedTrait.trait.Identifier, supportedTrait.trait.Name, supportedTrait.trait.Description, _status, _dataType);
 
             currentObject = _trait;
             BindSimpleControls();
@@ -320,7 +320,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             this.label4 = new System.Windows.Forms.Label();
             this.txtBoxName = new Janus.Windows.GridEX.EditControls.EditBox();
             this.label3 = new System.Windows.Forms.Label();
-            this.cmbDescription = new Janus.Windows.GridEX.EditControls.EditBox();
+            this.txtBoxDescription = new Janus.Windows.GridEX.EditControls.EditBox();
             this.label2 = new System.Windows.Forms.Label();
             this.txtBoxIdentifier = new Janus.Windows.GridEX.EditControls.EditBox();
             this.label1 = new System.Windows.Forms.Label();
@@ -343,7 +343,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             this.uiGroupBoxManagement.Controls.Add(this.label4);
             this.uiGroupBoxManagement.Controls.Add(this.txtBoxName);
             this.uiGroupBoxManagement.Controls.Add(this.label3);
-            this.uiGroupBoxManagement.Controls.Add(this.cmbDescription);
+            this.uiGroupBoxManagement.Controls.Add(this.txtBoxDescription);
             this.uiGroupBoxManagement.Controls.Add(this.label2);
             this.uiGroupBoxManagement.Controls.Add(this.txtBoxIdentifier);
             this.uiGroupBoxManagement.Controls.Add(this.label1);
@@ -354,7 +354,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             this.uiGroupBoxManagement.Controls.SetChildIndex(this.label1, 0);
             this.uiGroupBoxManagement.Controls.SetChildIndex(this.txtBoxIdentifier, 0);
             this.uiGroupBoxManagement.Controls.SetChildIndex(this.label2, 0);
-            this.uiGroupBoxManagement.Controls.SetChildIndex(this.cmbDescription, 0);
+            this.uiGroupBoxManagement.Controls.SetChildIndex(this.txtBoxDescription, 0);
             this.uiGroupBoxManagement.Controls.SetChildIndex(this.label3, 0);
             this.uiGroupBoxManagement.Controls.SetChildIndex(this.txtBoxName, 0);
             this.uiGroupBoxManagement.Controls.SetChildIndex(this.label4, 0);
@@ -459,19 +459,19 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             this.label3.Text = "Name";
             this.label3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // cmbDescription
+            // txtBoxDescription
             // 
-            this.cmbDescription.AutoScrollMargin = new System.Drawing.Size(0, 0);
-            this.cmbDescription.AutoScrollMinSize = new System.Drawing.Size(0, 0);
-            this.cmbDescription.Location = new System.Drawing.Point(78, 130);
-            this.cmbDescription.Multiline = true;
-            this.cmbDescription.Name = "cmbDescription";
-            this.cmbDescription.ScrollBars = System.Windows.Forms.ScrollBars.Both;
-            this.cmbDescription.Size = new System.Drawing.Size(255, 50);
-            this.cmbDescription.TabIndex = 20;
-            this.cmbDescription.Tag = "Description";
-            this.cmbDescription.TextAlignment = Janus.Windows.GridEX.TextAlignment.Near;
-            this.cmbDescription.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2007;
+            this.txtBoxDescription.AutoScrollMargin = new System.Drawing.Size(0, 0);
+            this.txtBoxDescription.AutoScrollMinSize = new System.Drawing.Size(0, 0);
+            this.txtBoxDescription.Location = new System.Drawing.Point(78, 130);
+            this.txtBoxDescription.Multiline = true;
+            this.txtBoxDescription.Name = "txtBoxDescription";
+            this.txtBoxDescription.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+            this.txtBoxDescription.Size = new System.Drawing.Size(255, 50);
+            this.txtBoxDescription.TabIndex = 20;
+            this.txtBoxDescription.Tag = "Description";
+            this.txtBoxDescription.TextAlignment = Janus.Windows.GridEX.TextAlignment.Near;
+            this.txtBoxDescription.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2007;
             // 
             // label2
             // 
