@@ -244,7 +244,7 @@ namespace DALTELIX.SMM
                 UtilSMM.STSPort = bo.StsPort;
                 // The token-service settings are written to MMC.SMM.dll's configuration before the
                 // proxy is rebuilt, so the new proxy uses them.
-                Util.SetConfigSTS(UtilSMM.STSServer, UtilSMM.STSPort, UtilSMM.DllPath, "MMC.SMM.dll");
+                Util.SetConfigSTS(UtilSMM.STSServer, UtilSMM.STSPort, UtilSMM.DllPath, UtilSMM.DllFile);
                 UtilSMM.RefreshProxy();
                 // When a restart is requested the application exits here, and the node caption is
                 // not updated.

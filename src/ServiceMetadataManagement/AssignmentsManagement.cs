@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 using DALTELIX.SMM.ServiceMetadataManagement.SMMProxy;
 using MinoTia.EIS;
-using E = MinoTia.EIS;
 using Janus.Windows.GridEX;
 
 namespace DALTELIX.SMM.ServiceMetadataManagement
@@ -310,14 +309,14 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
          }
       private void gridEX1_KeyPress(object sender, KeyPressEventArgs e)
          {
-         // Enter (13) moves focus off the grid and back, so the cell being edited is left. Escape
-         // (27) drops the current edit.
-         if (e.KeyChar == 13)
+         // Enter moves focus off the grid and back, so the cell being edited is left. Escape
+         // drops the current edit.
+         if (e.KeyChar == (char)Keys.Enter)
             {
             panel1.Focus();
             gridEX1.Focus();
             }
-         else if (e.KeyChar == 27)
+         else if (e.KeyChar == (char)Keys.Escape)
             gridEX1.CancelCurrentEdit();
          }
       /// <summary>
@@ -328,8 +327,6 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
       private bool SaveChanges()
          {
          bool changeSaved = false;
-			List<string> domainIdentifiers = new List<string>();
-         domainIdentifiers.Add(currentDomain);
          // The changed rows of the table itself, the deleted ones first, so an entity type removed
          // and then added again, or picked on another row, is assigned after its removal.
          List<DataRow> changes = new List<DataRow>(assignmentDS.ENTITY_TYPE.Select("", "", DataViewRowState.Deleted));

@@ -54,9 +54,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
             int traitCounter = 1;
             foreach (SupportedTrait trait in UtilSMM.SupportedTraits)
             {
-                // Every supported trait's DataType must be a CD. Any other type makes this cast
-                // throw.
-                this.assignmentDS.TRAIT_ALL.AddTRAIT_ALLRow(trait.trait.Identifier, ((CD)trait.trait.DataType).code, traitCounter);
+                this.assignmentDS.TRAIT_ALL.AddTRAIT_ALLRow(trait.trait.Identifier, trait.trait.DataType.code, traitCounter);
                 foreach (AssignedEntityTypeAndDomain at in trait.AssignedEntityTypes)
                 {
                     AssignmentDS.ASSIGNED_DETRow ad_row = this.assignmentDS.ASSIGNED_DET.NewASSIGNED_DETRow();
@@ -114,9 +112,8 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
                 }
             }
             // add to entity types that are fixed on combo box those traits that are allowed for that entity type by SMM
-            foreach (DataRow row in this.assignmentDS.ENTITY_TYPE.Rows)
+            foreach (AssignmentDS.ENTITY_TYPERow r in this.assignmentDS.ENTITY_TYPE.Rows)
             {
-                AssignmentDS.ENTITY_TYPERow r = (AssignmentDS.ENTITY_TYPERow)row;
                 DataRow[] assigned_rows = this.assignmentDS.ASSIGNED_DET.Select("ENTITY_TYPE_IDENTIFIER = '" + entityTypeIdentifier + "'");
                 foreach (AssignmentDS.ASSIGNED_DETRow asd in assigned_rows)
                 {
@@ -197,14 +194,14 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
         /// </summary>
         private void gridEX2_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 // Focus leaves the grid and comes back, which ends the cell edit in progress on
                 // Enter.
                 panel1.Focus();
                 this.gridEX2.Focus();
             }
-            else if (e.KeyChar == (char)27)
+            else if (e.KeyChar == (char)Keys.Escape)
                 gridEX2.CancelCurrentEdit();
         }
 

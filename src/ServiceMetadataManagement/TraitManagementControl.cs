@@ -99,7 +99,7 @@ namespace DALTELIX.SMM.ServiceMetadataManagement
                 row["Index"] = i.ToString();
                 row["Identifier"] = UtilSMM.SupportedTraits[i].trait.Identifier;
                 row["Name"] = UtilSMM.SupportedTraits[i].trait.Name;
-                row["DataType"] = ((CD)UtilSMM.SupportedTraits[i].trait.DataType).code;
+                row["DataType"] = UtilSMM.SupportedTraits[i].trait.DataType.code;
                 sourceTable.Rows.Add(row);
             }
             base.FillGrid();
