@@ -165,11 +165,10 @@ namespace DALTELIX.SMM
             try { queryProxy.Close(); } catch { queryProxy.Abort(); }
             try { smmProxy.Close(); } catch { smmProxy.Abort(); }
             try { admProxy.Close(); } catch { admProxy.Abort(); }
-            try { bulkProxy.Close(); } catch { bulkProxy.Abort(); }
             queryProxy = loadQueryProxy();
             smmProxy = loadSmmProxy();
             admProxy = loadAdmProxy();
-            bulkProxy = loadBulkProxy();
+            RefreshBulkImportProxy();
             isCacheLoaded = false;
             domainDt = null;
             SupportedDomains = null;
